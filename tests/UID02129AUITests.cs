@@ -71,7 +71,7 @@ namespace Ixlelin.Tests
         }
 
         [Fact]
-        public void PageFields_RoundTripThroughNewDefaultAddEditAndSave()
+        public void PageFields_RoundTripThroughNewDefaultAddEditSaveAndDelete()
         {
             String cPage = Admin("ZZEventArgs", "DEFAULT", "ZZEventStatus", "ADDNEW", "Txt_UOMPUTM_ITEM_NO", "B002");
             Assert.Equal("紙箱", Value(cPage, "Txt_VARIABLE_ITEM_NAME01"));
@@ -79,6 +79,7 @@ namespace Ixlelin.Tests
             Assert.Equal("1", Value(cPage, "Txt_UOMPUTM_UOM_XCHG"));
             Assert.DoesNotMatch("name=\"Txt_UOMPUTM_ITEM_NO\"[^>]*readonly", cPage);
             Assert.Contains("value=\"Save\" onclick=\"ZZPost('ADDNEW','VIEW'", cPage);
+            Assert.DoesNotContain("value=\"Edit\"", cPage);
             cPage = Admin("ZZEventArgs", "ADDNEW", "ZZEventStatus", "VIEW", "ZZVIEW_STATUS_CODE", "ADDNEW", "Txt_UOMPUTM_ITEM_NO", "B002",
                 "Txt_UOMPUTM_UOM_CODE", "PCS", "Txt_UOMPUTM_PU_UOM_CODE", "CTN", "Txt_UOMPUTM_UOM_XCHG", "50");
             Assert.Equal("", Exceptions(cPage));
@@ -93,6 +94,9 @@ namespace Ixlelin.Tests
                 "Txt_UOMPUTM_UOM_CODE", "PCS", "Txt_UOMPUTM_PU_UOM_CODE", "CTN", "Txt_UOMPUTM_UOM_XCHG", "60.5");
             Assert.Equal("60.5", Value(cPage, "Txt_UOMPUTM_UOM_XCHG"));
             Assert.Equal(60.5m, Stored("B002", "PCS", "CTN").UOM_XCHG);
+            cPage = Admin("ZZEventArgs", "DELETE", "ZZEventStatus", "VIEW", "Txt_UOMPUTM_ITEM_NO", "A002", "Txt_UOMPUTM_UOM_CODE", "PCS", "Txt_UOMPUTM_PU_UOM_CODE", "BOX");
+            Assert.Null(Stored("A002", "PCS", "BOX"));
+            Assert.Equal("A001,B001*,B002", Grid(cPage));
         }
 
         [Fact]
