@@ -62,7 +62,6 @@ namespace Dot.StreamObject
         /// </summary>
         public Boolean Writeable
         {
-            get { return _Transaction != null; }
             set { if (value && _Transaction == null) _Transaction = Open().BeginTransaction(); }
         }
         public void Commit()
