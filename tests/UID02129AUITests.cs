@@ -111,6 +111,12 @@ namespace Ixlelin.Tests
             Assert.Equal("A001*,A002", Grid(cPage));
             cPage = Admin("ZZEventArgs", "LOOKUP", "ZZEventStatus", "VIEW", "Txt_Quick_Field", "UOMPUTM.PU_UOM_CODE", "Txt_Quick_Data", "A00");
             Assert.Equal("", Grid(cPage));
+            cPage = Admin("ZZEventArgs", "LOOKUP", "ZZEventStatus", "VIEW", "Txt_Quick_Data", "A002");
+            Assert.Equal("A002", Value(cPage, "Txt_UOMPUTM_ITEM_NO"));
+            cPage = Admin("ZZEventArgs", "ACTIVETAB", "ZZEventStatus", "UPDATE", "Txt_Quick_Data", "A002", "ZZPanel$UID02129A$lookup", Value(cPage, "ZZPanel$UID02129A$lookup"),
+                "ZZPanel$UID02129A$column", Value(cPage, "ZZPanel$UID02129A$column"), "ZZPanel$UID02129A$XITEM_NO", "A002");
+            Assert.Equal("A002", Value(cPage, "Txt_UOMPUTM_ITEM_NO"));
+            Assert.Equal("A001,A002*,B001", Grid(cPage));
         }
 
         [Fact]

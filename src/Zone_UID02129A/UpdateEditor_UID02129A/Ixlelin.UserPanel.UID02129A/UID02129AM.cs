@@ -255,7 +255,7 @@ namespace Ixlelin.UserPanel
             objZZQLite.Make();
             QueryRows objQueryRows = new QueryRows(Trans);
             objQueryRows.CommandText = objZZQLite.SQLStatement;
-            objQueryRows.Top = 10;
+            objQueryRows.Top = objSQLStatement.Restrict;
             objQueryRows.Open();
             Wxf objWxf = new Wxf();
             objWxf.XDeclareStart();
@@ -636,6 +636,7 @@ namespace Ixlelin.UserPanel
             objCondition.Equals("ITEM_NO", _Entity.ITEM_NO);
             objCondition.Equals("UOM_CODE", _Entity.UOM_CODE);
             objCondition.Equals("PU_UOM_CODE", _Entity.PU_UOM_CODE);
+            _DataPermission.TABLE_NAME = "UOMPUTM";
             _DataPermission.UpdateCondition(objCondition);
             EntityObject objEntity = Trans.RetrieveEntity(objRetrieveEntity);
             if (objEntity != null)

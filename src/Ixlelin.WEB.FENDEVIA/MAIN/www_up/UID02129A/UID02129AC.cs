@@ -86,7 +86,7 @@ namespace Ixlelin.UserPanel
                     _XEventArgs.Data["LOOKUP_DATA"] = _UID02129AV.ZZLookup;
                     _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "ITEM_NO";
                     _UID02129AV.ZZPanels["UID02129A", "lookup"] = _UID02129AV.ZZLookup;
-                    _UID02129AV.ZZPanels["UID02129A", "column"] = _UID02129AV.ZZLookup;
+                    _UID02129AV.ZZPanels["UID02129A", "column"] = _UID02129AV.ZZWebOption;
                 }
             }
             else if (cDefined_Code == "PICKUP")
