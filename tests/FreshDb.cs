@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Dot.StreamObject;
 using Ixlelin.Entity;
 using Mono.Data.Sqlite;
@@ -39,6 +40,13 @@ namespace Ixlelin.Tests
                 objCommand.CommandText = cSQL;
                 objCommand.ExecuteNonQuery();
             }
+        }
+        /// <summary>
+        /// 加入 UOMPUTM 二十筆 C010..C029 (超過一頁與一次檢索之筆數)
+        /// </summary>
+        public static void AddItemsC010ToC029()
+        {
+            Sql(String.Concat(Enumerable.Range(10, 20).Select(i => "INSERT INTO UOMPUTM (ITEM_NO, UOM_CODE, PU_UOM_CODE, UOM_XCHG) VALUES ('C0" + i + "', 'PCS', 'BOX', 1);")));
         }
         /// <summary>
         /// 依主鍵讀回 UOMPUTM，無則 null

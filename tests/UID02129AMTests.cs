@@ -174,7 +174,7 @@ namespace Ixlelin.Tests
             Assert.Equal(Entity("A002", "PCS", "BOX", 0).PK_DATA, objWxf.Rows[0]["PK_DATA"]);
             Assert.Equal(3, Model("ADMIN").Search(new XEventArgs { Top = 10 }, new UID02129AE()).Wxf.Rows.Count);
             _Trans.Close();
-            FreshDb.Sql(String.Concat(Enumerable.Range(10, 20).Select(i => "INSERT INTO UOMPUTM (ITEM_NO, UOM_CODE, PU_UOM_CODE, UOM_XCHG) VALUES ('C0" + i + "', 'PCS', 'BOX', 1);")));
+            FreshDb.AddItemsC010ToC029();
             Assert.Equal(21, Model("ADMIN").Search(new XEventArgs { Top = 20 }, new UID02129AE()).Wxf.Rows.Count);
         }
 

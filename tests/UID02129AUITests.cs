@@ -126,7 +126,7 @@ namespace Ixlelin.Tests
             Assert.Equal("B001", Value(cPage, "Txt_UOMPUTM_ITEM_NO"));
             Assert.Equal("20", Value(cPage, "Txt_UOMPUTM_UOM_XCHG"));
             Assert.Equal("A001,A002,B001*", Grid(cPage));
-            FreshDb.Sql(String.Concat(Enumerable.Range(10, 20).Select(i => "INSERT INTO UOMPUTM (ITEM_NO, UOM_CODE, PU_UOM_CODE, UOM_XCHG) VALUES ('C0" + i + "', 'PCS', 'BOX', 1);")));
+            FreshDb.AddItemsC010ToC029();
             Assert.Equal(15, Grid(Admin()).Split(',').Length);
             cPage = Admin("Wxf_PAGE", "2", "Txt_UOMPUTM_ITEM_NO", "C029", "Txt_UOMPUTM_UOM_CODE", "PCS", "Txt_UOMPUTM_PU_UOM_CODE", "BOX");
             Assert.Equal("C022,C023,C024,C025,C026,C027,C028,C029*", Grid(cPage));
