@@ -365,7 +365,7 @@ namespace Ixlelin.UserPanel
                     String LOOKUP_COLUMN_NAME = objEventArgs.Data["LOOKUP_COLUMN_NAME"];   //CVMMVXXX;CVMMV002;CVMMV003
                     String LOOKUP_DATA = objEventArgs.Data["LOOKUP_DATA"];                 //lookup由maint物件中帶入值
                     LOOKUP_COLUMN_NAME = LOOKUP_COLUMN_NAME + ";";
-                    String[] LOOKUP_COLUMN_NAMEs = (LOOKUP_COLUMN_NAME).Split(';');
+                    String[] LOOKUP_COLUMN_NAMEs = LOOKUP_COLUMN_NAME.Split(';');
                     for (int i = 0; i < LOOKUP_COLUMN_NAMEs.Length; i++)
                     {
                         String condition = LOOKUP_COLUMN_NAMEs[i];

@@ -285,9 +285,9 @@ namespace Ixlelin.UserPanel
             foreach (VContexts objCDF in objZZCDF.ZZCDFS)
             {
                 AComponent objZZComponent = null;
-                if ((string)objCDF.getValue("CDF_TP_CODE") == "D") objZZComponent = new WebDateBox();
-                else if ((string)objCDF.getValue("CDF_TP_CODE") == "L") objZZComponent = new WebCheckBox();
-                else if ((string)objCDF.getValue("CDF_TP_CODE") == "N") objZZComponent = new WebFloatBox();
+                if (objCDF.getValue("CDF_TP_CODE") == "D") objZZComponent = new WebDateBox();
+                else if (objCDF.getValue("CDF_TP_CODE") == "L") objZZComponent = new WebCheckBox();
+                else if (objCDF.getValue("CDF_TP_CODE") == "N") objZZComponent = new WebFloatBox();
                 else objZZComponent = new WebTextBox();
                 objZZComponent.Name = "Txt_CDF_" + objCDF.getValue("CDF_CODE");
                 objZZComponent.Length = objCDF.getInteger("CDF_LENGTH");
