@@ -320,7 +320,6 @@ namespace Ixlelin.UserPanel
         {
             _UID02129AV.OnInit(objHttpContext);
             this.DbName = _UID02129AV.DbName;
-            this.DbName = _UID02129AV.DbName;
             this.ZZEventArgs = _UID02129AV.ZZEventArgs;
             this.ZZVIEW_STATUS_CODE = _UID02129AV.ZZVIEW_STATUS_CODE;
             _UID02129AM.ZZLOGON_ID = _UID02129AV.ZZLOGON_ID;
