@@ -766,7 +766,7 @@ namespace Ixlelin.UserPanel
         /// </summary> 
         /// <param name="_Entity">UID02129AE</param> 
         /// <return>UID02129AE</return>
-        public UID02129AE UserDefine(XEventArgs cMethod, UID02129AE _Entity)
+        public UID02129AE UserDefine(XEventArgs objEventArgs, UID02129AE _Entity)
         {
             return _Entity;
         }          
